@@ -1,0 +1,80 @@
+using System;
+using System.Globalization;
+using System.IO;
+
+namespace EvnoMex
+{
+  /// <summary>
+  /// What every node of a HEC-RAS reach holds (cross section, bridge, culvert, inline structure,
+  /// and the pump station's place), and the fixed-width number fields the geometry file uses.
+  /// </summary>
+  public class HECRAS4p10_Node
+  {
+    public string[] RiverReachNames;
+    public int kRiverReaches;
+    /// <summary>Index of the section upstream and downstream of this node; -1 for none.</summary>
+    public int kXsectionUp = -1;
+    public int kXsectionDn = -1;
+    /// <summary>River station in station units, and its text (the RS).</summary>
+    public float fStation;
+    public string sStation = "";
+    public string Desc = "";
+    /// <summary>MIKE 11 chainage, and the length along the reach line from which distances are taken.</summary>
+    public double Chainage;
+    public double ChainageFromGIS_CutLine;
+
+    public HECRAS4p10_Node(string[] riverReachNames, int kRiverReaches, int kXsection)
+    {
+      RiverReachNames = Math1D.Copy(riverReachNames);
+      this.kRiverReaches = kRiverReaches;
+      kXsectionUp = kXsection;
+      kXsectionDn = kXsection;
+    }
+
+    /// <summary>
+    /// Writes the node's block, ended by a blank line.
+    /// </summary>
+    public virtual void Write(TextWriter tw) { }
+
+    /// <summary>
+    /// Shortest text of v in at most `width` characters: as many decimals as fit, trailing zeros
+    /// and, 8 wide, the leading zero of a fraction dropped (`.07`, `-.28`); right aligned.
+    /// </summary>
+    public static string F8(double v, int width = 8)
+    {
+      string s = "";
+      for (int nDec = (width == 8) ? 6 : 15; nDec >= 0; nDec--)
+      {
+        s = v.ToString("0." + new string('#', nDec), CultureInfo.InvariantCulture);
+        if (s == "-0") s = "0";
+        if (width == 8 && s.StartsWith("0.")) s = s.Substring(1);
+        else if (width == 8 && s.StartsWith("-0.")) s = "-" + s.Substring(2);
+        if (s.Length <= width) break;
+      }
+      return s.PadLeft(width);
+    }
+    public static string F16(double v) { return F8(v, 16); }
+
+    /// <summary>
+    /// Shortest round-trip text for comma fields.
+    /// </summary>
+    public static string FC(double v)
+    {
+      return ((float)v).ToString("R", CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// Writes n values 8 wide, nPerLine to a line; NaN is written as 8 spaces.
+    /// </summary>
+    public static void WriteBlock(TextWriter tw, float[] values, int n, int nPerLine = 10)
+    {
+      for (int i = 0; i < n; i += nPerLine)
+      {
+        string s = "";
+        for (int j = i; j < n && j < i + nPerLine; j++)
+          s += float.IsNaN(values[j]) ? "        " : F8(values[j]);
+        tw.WriteLine(s);
+      }
+    }
+  }
+}

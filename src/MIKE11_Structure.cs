@@ -1,0 +1,16 @@
+using System;
+
+namespace EvnoMex
+{
+  /// <summary>
+  /// Place of a MIKE 11 structure: branch, chainage, ID (label) and topo ID, as read from
+  /// `Location` (or the bridge's own keys).
+  /// </summary>
+  public class MIKE11_Structure
+  {
+    public string branchName = "";
+    public double chainage;
+    public string label = "";
+    public string topoId = "";
+  }
+}
