@@ -15,8 +15,9 @@ namespace EvnoMex
     public float[] StaE = new float[0];
     /// <summary>Elevations, DATUM included.</summary>
     public float[] Elev = new float[0];
-    /// <summary>Manning n segments: start station and n.</summary>
+    /// <summary>Manning n segments: start station and n; okMannPerPoint writes them as `#Mann= k ,-1 , 0 `.</summary>
     public int nMann;
+    public bool okMannPerPoint;
     public float[] MannSta = new float[0];
     public float[] MannN = new float[0];
     /// <summary>Left and right bank stations.</summary>
