@@ -34,10 +34,10 @@ namespace EvnoMex.Tests
     void Call(string name, params object[] args) { typeof(FormMIKE11toHECRAS).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_form, args); }
 
     /// <summary>
-    /// Runs the handler while a timer hands every other open window (message box, dialog, log) to
+    /// Runs `run` while a timer hands every other open window (message box, dialog, log) to
     /// `seen` and closes it.
     /// </summary>
-    void CallClosingWindows(string name, Action<Form> seen, params object[] args)
+    void ClosingWindows(Action run, Action<Form> seen = null)
     {
       Timer timer = new Timer { Interval = 200 };
       timer.Tick += (s, e) =>
@@ -49,7 +49,7 @@ namespace EvnoMex.Tests
         }
       };
       timer.Start();
-      try { Call(name, args); }
+      try { run(); }
       finally { timer.Stop(); }
     }
 
@@ -69,7 +69,7 @@ namespace EvnoMex.Tests
     public void About_ShowsToolVersionMacAndLicenceState()
     {
       string text = "";
-      CallClosingWindows("licenseToolStripMenuItem_Click", f => text = string.Join("\n", f.Controls.Cast<Control>().Select(c => c.Text)), null, EventArgs.Empty);
+      ClosingWindows(() => Call("licenseToolStripMenuItem_Click", null, EventArgs.Empty), f => text = string.Join("\n", f.Controls.Cast<Control>().Select(c => c.Text)));
       Assert.Contains("MIKE11toHEC-RAS", text);
       Assert.Contains("Tool to Convert from MIKE11 to HEC-RAS", text);
       Assert.Contains("Version: ", text);
@@ -95,7 +95,7 @@ namespace EvnoMex.Tests
       Assert.Equal(a, nwk.SelectedItem);
       Assert.Equal(b, xns.SelectedItem);
 
-      CallClosingWindows("comboBox_NWK11Path_SelectedIndexChanged", null, null, EventArgs.Empty);
+      ClosingWindows(() => Call("comboBox_NWK11Path_SelectedIndexChanged", null, EventArgs.Empty));
       Assert.Equal("", Get<TextBox>("textBox_NWK11Name").Text);
       Assert.Equal(a, Get<OpenFileDialog>("openFileDialog_NWK11File").InitialDirectory);
       Assert.Contains("Canceled. Input Network nwk11 File file not read.", Get<Log>("_logfile").ToString());
@@ -111,6 +111,54 @@ namespace EvnoMex.Tests
       string[] lines = File.ReadAllLines(usage);
       Assert.Equal(n + 1, lines.Length);
       Assert.EndsWith(",MIKE11toHEC-RAS," + Get<Registration>("_currentRegistration").MacAddress + ",0", lines[n]);
+    }
+  
+    static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+
+    /// <summary>
+    /// Reads the files as the handlers do after their dialogs; the copies sit in the test folder.
+    /// </summary>
+    void ReadFiles(string nwk, string xns)
+    {
+      File.Copy(Path.Combine(Data, nwk), Path.Combine(_dir, nwk), true);
+      Get<Log>("_logfile").Open(_dir, nwk, "Log file created by MIKE11toHEC-RAS.exe");
+      Get<MIKE11_NWK_file>("_NWKF").Read(_dir, nwk);
+      if (xns != null)
+      {
+        ClosingWindows(() => Get<CheckBox>("checkBox_XNS11").Checked = true);
+        Get<MIKE11_XNS_raw_file>("_XNS_Raw").Read(Data, xns);
+      }
+      Call("Enable_button_Execute");
+    }
+
+    [Fact]
+    public void ReadNetwork_GoodFileEnablesConvertABadOneDoesNot()
+    {
+      File.WriteAllText(Path.Combine(_dir, "bad.nwk11"), "[MIKE_11_Network_editor]\n");
+      Get<MIKE11_NWK_file>("_NWKF").Read(_dir, "bad.nwk11");
+      Call("Enable_button_Execute");
+      Assert.False(Get<Button>("button_Execute").Enabled);
+      ReadFiles("sample.nwk11", null);
+      Assert.True(Get<Button>("button_Execute").Enabled);
+    }
+
+    [Fact]
+    public void ReadSections_TickingOpensTheDialogAndConvertWaitsForTheFile()
+    {
+      ReadFiles("sample.nwk11", null);
+      CheckBox box = Get<CheckBox>("checkBox_XNS11");
+      int nDialogs = 0;
+      ClosingWindows(() => box.Checked = true, f => nDialogs++);
+      Assert.Equal(1, nDialogs);
+      Assert.False(Get<Button>("button_Execute").Enabled);
+      Get<MIKE11_XNS_raw_file>("_XNS_Raw").Read(Data, "sample_xns.txt");
+      Call("Enable_button_Execute");
+      Assert.True(Get<Button>("button_Execute").Enabled);
+      Get<MIKE11_XNS_raw_file>("_XNS_Raw").Read(_dir, "missing.txt");
+      Call("Enable_button_Execute");
+      Assert.False(Get<Button>("button_Execute").Enabled);
+      box.Checked = false;
+      Assert.True(Get<Button>("button_Execute").Enabled);
     }
   }
 }
