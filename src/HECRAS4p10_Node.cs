@@ -51,16 +51,19 @@ namespace EvnoMex
         else if (width == 8 && s.StartsWith("-0.")) s = "-" + s.Substring(2);
         if (s.Length <= width) break;
       }
+      // A value whose integer part alone does not fit (the form's 1E10 dummy crest) is written in exponent form.
+      if (s.Length > width)
+        s = v.ToString("0.##E+0", CultureInfo.InvariantCulture);
       return s.PadLeft(width);
     }
     public static string F16(double v) { return F8(v, 16); }
 
     /// <summary>
-    /// Shortest round-trip text for comma fields.
+    /// Shortest text for comma fields (up to 6 decimals).
     /// </summary>
     public static string FC(double v)
     {
-      return ((float)v).ToString("R", CultureInfo.InvariantCulture);
+      return v.ToString("0.######", CultureInfo.InvariantCulture);
     }
 
     /// <summary>
