@@ -65,6 +65,13 @@ namespace EvnoMex
     {
       return v.ToString("0.######", CultureInfo.InvariantCulture);
     }
+    /// <summary>
+    /// A float to 7 significant digits, with no trailing zeros (4199.475, not 4199.475098).
+    /// </summary>
+    public static string FC(float v)
+    {
+      return ((decimal)v).ToString(CultureInfo.InvariantCulture);
+    }
 
     /// <summary>
     /// Writes n values 8 wide, nPerLine to a line; NaN is written as 8 spaces.
