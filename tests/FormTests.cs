@@ -147,9 +147,8 @@ namespace EvnoMex.Tests
     {
       ReadFiles("sample.nwk11", null);
       CheckBox box = Get<CheckBox>("checkBox_XNS11");
-      int nDialogs = 0;
-      ClosingWindows(() => box.Checked = true, f => nDialogs++);
-      Assert.Equal(1, nDialogs);
+      ClosingWindows(() => box.Checked = true);
+      Assert.Contains("Canceled. Input Cross Section xns11 File", Get<Log>("_logfile").ToString());
       Assert.False(Get<Button>("button_Execute").Enabled);
       Get<MIKE11_XNS_raw_file>("_XNS_Raw").Read(Data, "sample_xns.txt");
       Call("Enable_button_Execute");
@@ -159,6 +158,65 @@ namespace EvnoMex.Tests
       Assert.False(Get<Button>("button_Execute").Enabled);
       box.Checked = false;
       Assert.True(Get<Button>("button_Execute").Enabled);
+    }
+  
+    /// <summary>
+    /// Runs Convert (the trial message box and the log window are closed) and returns the
+    /// written file's lines.
+    /// </summary>
+    string[] Convert(string fileName)
+    {
+      ClosingWindows(() => Call("button_Execute_Click", null, EventArgs.Empty));
+      return File.ReadAllLines(Path.Combine(_dir, fileName));
+    }
+
+    /// <summary>
+    /// "type RS" of the nodes of a reach, in file order.
+    /// </summary>
+    static string[] Nodes(string[] lines, string riverReach)
+    {
+      int i = Array.IndexOf(lines, "River Reach=" + riverReach);
+      return lines.Skip(i + 1).TakeWhile(l => !l.StartsWith("River Reach=") && !l.StartsWith("Pump Station="))
+        .Where(l => l.StartsWith("Type RM")).Select(l => l.Substring(24, 11).Replace(",", "").Trim()).ToArray();
+    }
+
+    [Fact]
+    public void Convert_WritesReachesJunctionsSectionsAndStructuresInTrialMode()
+    {
+      ReadFiles("sample.nwk11", "sample_xns.txt");
+      Get<ComboBox>("comboBox_Units").SelectedIndex = 0;
+      string[] g = Convert("sample_nwk11.g99");
+      Assert.Equal("Geom Title=sample.nwk11", g[0]);
+      Assert.Equal(new[] { "Up River,Reach=MAIN            ,R0              ", "Up River,Reach=TRIB1           ,R0              ", "Dn River,Reach=MAIN            ,R1              " },
+        g.SkipWhile(l => l != "Junct Name=J000            ").Where(l => l.Contains("River,Reach=")).Take(3));
+      Assert.Equal(new[] { "1 2.900", "1 2.205", "3 2.200", "1 2.195", "1 1.500" }, Nodes(g, "MAIN            ,R0              "));
+      // The section at the split is copied to the start of the lower piece; trial mode keeps only
+      // the first inline structure and drops the sections between the reach ends.
+      Assert.Equal(new[] { "1 1.499", "5 0.800", "1 0.500", "2 0.400" }, Nodes(g, "MAIN            ,R1              "));
+      Assert.Equal(new[] { "1 0.600", "1 0.400" }, Nodes(g, "TRIB1           ,R0              "));
+      Assert.Equal(2, g.Count(l => l.StartsWith("#Sta/Elev= 5 ")));
+      Assert.Contains("Pump Station From=MAIN            ,R0              ,2.195   ,                ,0", g);
+      string log = Get<Log>("_logfile").ToString();
+      Assert.Contains("Software NOT Registered", log);
+      Assert.Contains("HEC-RAS file created with warnings.", log);
+
+      Convert("sample_nwk11_1.g99");
+    }
+
+    [Fact]
+    public void Options_UnitsStationsGapMarkersAndLogChangeTheResult()
+    {
+      ReadFiles("sample.nwk11", "sample_xns.txt");
+      Get<ComboBox>("comboBox_RiverStaUnits").SelectedIndex = 0;
+      Get<NumericUpDown>("numericUpDown_Gap").Value = 10;
+      Get<CheckBox>("checkBox_Markers13").Checked = false;
+      Get<CheckBox>("checkBox_DisplayXs").Checked = true;
+      string[] g = Convert("sample_nwk11.g99");
+      Assert.Equal(new[] { "1 9514", "1 7234", "3 7218", "1 7201", "1 4921" }, Nodes(g, "MAIN            ,R0              "));
+      Assert.Equal("1 4911", Nodes(g, "MAIN            ,R1              ")[0]);
+      Assert.Contains("               0               0        1968.504               0", g);
+      Assert.Equal(2, g.Count(l => l.StartsWith("#Sta/Elev= 6 ")));
+      Assert.Contains(" MAIN, TOPO, 100 -> MAIN, R0, 9514", Get<Log>("_logfile").ToString());
     }
   }
 }
