@@ -73,7 +73,8 @@ namespace EvnoMex
     }
 
     /// <summary>
-    /// Writes the junction block, ended by a blank line; the label sits on the junction.
+    /// Writes the junction block, ended by a blank line; the label sits on the junction. HEC-RAS takes
+    /// one length fewer than the reaches (the form shortens LengthAcross only when sections are read).
     /// </summary>
     public void Write(TextWriter tw)
     {
@@ -84,8 +85,8 @@ namespace EvnoMex
         tw.WriteLine("Up River,Reach=" + HECRAS4p10_RiverReach.PadNames(UpRiverReaches[i]));
       for (int i = 0; i < nDnRiverReaches; i++)
         tw.WriteLine("Dn River,Reach=" + HECRAS4p10_RiverReach.PadNames(DnRiverReaches[i]));
-      foreach (float f in LengthAcross)
-        tw.WriteLine("Junc L&A=" + HECRAS4p10_Node.FC(f) + ",0");
+      for (int i = 0; i < nUpRiverReaches + nDnRiverReaches - 1; i++)
+        tw.WriteLine("Junc L&A=" + HECRAS4p10_Node.FC(LengthAcross[i]) + ",0");
       tw.WriteLine();
     }
   }

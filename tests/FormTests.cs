@@ -218,5 +218,15 @@ namespace EvnoMex.Tests
       Assert.Equal(2, g.Count(l => l.StartsWith("#Sta/Elev= 6 ")));
       Assert.Contains(" MAIN, TOPO, 100 -> MAIN, R0, 9514", Get<Log>("_logfile").ToString());
     }
+  
+    [Fact]
+    public void Convert_NetworkOnlyAddsTheBridgeSectionsAndOneLengthFewerThanReachesPerJunction()
+    {
+      ReadFiles("sample.nwk11", null);
+      Get<ComboBox>("comboBox_Units").SelectedIndex = 0;
+      string[] g = Convert("sample_nwk11.g99");
+      Assert.Equal(new[] { "1 2.205", "3 2.200", "1 2.195" }, Nodes(g, "MAIN            ,R0              "));
+      Assert.Equal(2, g.SkipWhile(l => l != "Junct Name=J000            ").TakeWhile(l => l != "").Count(l => l.StartsWith("Junc L&A=")));
+    }
   }
 }
