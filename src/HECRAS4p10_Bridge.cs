@@ -5,8 +5,7 @@ namespace EvnoMex
 {
   /// <summary>
   /// A HEC-RAS bridge (node type 3). MIKE 11 bridge Type 8, the one value seen in real files, is taken
-  /// as FHWA WSPRO; other types keep only the geometry. Also holds the block writers the culvert and
-  /// the inline structure share.
+  /// as FHWA WSPRO; other types keep only the geometry. Also holds the deck writers the culvert shares.
   /// </summary>
   public class HECRAS4p10_Bridge : HECRAS4p10_Node
   {
@@ -94,20 +93,6 @@ namespace EvnoMex
     {
       WriteDeck(tw, this, 3, BridgeCulvertParam, DeckSta, DeckHi, DeckLo);
       WriteEnd(tw);
-    }
-
-    /// <summary>
-    /// Type line (no reach lengths) and the description of a structure node.
-    /// </summary>
-    public static void WriteNodeStart(TextWriter tw, HECRAS4p10_Node node, int type)
-    {
-      tw.WriteLine("Type RM Length L Ch R = " + type + " ," + node.sStation.PadRight(8) + ",,,");
-      if (node.Desc.Length > 0)
-      {
-        tw.WriteLine("BEGIN DESCRIPTION:");
-        tw.WriteLine(node.Desc);
-        tw.WriteLine("END DESCRIPTION:");
-      }
     }
 
     /// <summary>

@@ -116,19 +116,6 @@ namespace EvnoMex
     }
 
     /// <summary>
-    /// The first of the n nodes on that river within tol of the chainage; -1.
-    /// </summary>
-    public static int FindAt(string river, double chainage, double tol, HECRAS4p10_Node[] a, int n)
-    {
-      for (int i = 0; i < n; i++)
-      {
-        if (a[i].RiverReachNames[0] == river && Math0D.IsEqualTol(a[i].Chainage, chainage, tol))
-          return i;
-      }
-      return -1;
-    }
-
-    /// <summary>
     /// Sets the stations of every group in turn side by side about the centre, each one width[group] wide.
     /// </summary>
     public static void Spread(float[][] sta, float[] width, float centre)
@@ -144,20 +131,6 @@ namespace EvnoMex
           x += width[k];
         }
       }
-    }
-
-    /// <summary>
-    /// Writes n (a, b) pairs 8 wide, 10 values to a line.
-    /// </summary>
-    public static void WritePairs(TextWriter tw, float[] a, float[] b, int n)
-    {
-      float[] v = new float[2 * n];
-      for (int i = 0; i < n; i++)
-      {
-        v[2 * i] = a[i];
-        v[2 * i + 1] = b[i];
-      }
-      WriteBlock(tw, v, 2 * n);
     }
 
     public override void Write(TextWriter tw)

@@ -125,7 +125,7 @@ namespace EvnoMex
 
     public static int GetIndexUpM11chain(string river, double chainage, double tol, HECRAS4p10_InStruct[] a, int n)
     {
-      return HECRAS4p10_Culvert.FindAt(river, chainage, tol, a, n);
+      return FindAt(river, chainage, tol, a, n);
     }
 
     static string FB(float v)
@@ -135,10 +135,10 @@ namespace EvnoMex
 
     public override void Write(TextWriter tw)
     {
-      HECRAS4p10_Bridge.WriteNodeStart(tw, this, 5);
+      WriteNodeStart(tw, this, 5);
       tw.WriteLine("IW Pilot Flow=0");
       tw.WriteLine("#Inline Weir SE= " + nStaElev + " ");
-      HECRAS4p10_Culvert.WritePairs(tw, StaE, Elev, nStaElev);
+      WritePairs(tw, StaE, Elev, nStaElev);
       tw.WriteLine("IW Dist,WD,Coef,Skew,MaxSub,Min_El,Is_Ogee,SpillHt,DesHd");
       float[] p = WeirParam;
       tw.WriteLine(FC(p[0]) + "," + FC(p[1]) + "," + FC(p[2]) + "," + FC(p[3]) + "," + FC(p[4]) + "," + FB(p[5]) + "," + (p[6] != 0 ? "-1 " : " 0 ") + "," + FB(p[7]) + "," + FB(p[8]) + ",0,0,");

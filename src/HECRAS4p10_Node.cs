@@ -86,5 +86,46 @@ namespace EvnoMex
         tw.WriteLine(s);
       }
     }
+
+    /// <summary>
+    /// The first of the n nodes on that river within tol of the chainage; -1.
+    /// </summary>
+    public static int FindAt(string river, double chainage, double tol, HECRAS4p10_Node[] a, int n)
+    {
+      for (int i = 0; i < n; i++)
+      {
+        if (a[i].RiverReachNames[0] == river && Math0D.IsEqualTol(a[i].Chainage, chainage, tol))
+          return i;
+      }
+      return -1;
+    }
+
+    /// <summary>
+    /// Type line (no reach lengths) and the description of a structure node.
+    /// </summary>
+    public static void WriteNodeStart(TextWriter tw, HECRAS4p10_Node node, int type)
+    {
+      tw.WriteLine("Type RM Length L Ch R = " + type + " ," + node.sStation.PadRight(8) + ",,,");
+      if (node.Desc.Length > 0)
+      {
+        tw.WriteLine("BEGIN DESCRIPTION:");
+        tw.WriteLine(node.Desc);
+        tw.WriteLine("END DESCRIPTION:");
+      }
+    }
+
+    /// <summary>
+    /// Writes n (a, b) pairs 8 wide, 10 values to a line.
+    /// </summary>
+    public static void WritePairs(TextWriter tw, float[] a, float[] b, int n)
+    {
+      float[] v = new float[2 * n];
+      for (int i = 0; i < n; i++)
+      {
+        v[2 * i] = a[i];
+        v[2 * i + 1] = b[i];
+      }
+      WriteBlock(tw, v, 2 * n);
+    }
   }
 }

@@ -64,7 +64,7 @@ namespace EvnoMex
       tw.WriteLine("Pump Station Group=" + "Group #1".PadRight(16) + ",False,,");
       tw.WriteLine("Pump Station Group Pump=" + Name.PadRight(16) + "," + FC(OnLevel) + "," + FC(OffLevel));
       tw.WriteLine("Pump Station Group HQ= " + nGroupHQ[0] + " ");
-      HECRAS4p10_Culvert.WritePairs(tw, GroupH[0], GroupQ[0], nGroupHQ[0]);
+      WritePairs(tw, GroupH[0], GroupQ[0], nGroupHQ[0]);
       tw.WriteLine();
     }
   }

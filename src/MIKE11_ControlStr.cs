@@ -10,13 +10,8 @@ namespace EvnoMex
     /// <summary>0 overflow, 1 underflow, 2 discharge, 3 radial, 4 sluice formula.</summary>
     public int gateType;
     public int nGates = 1;
-    public double underflowCoef;
     public double gateWidth;
     public double sillLevel;
-    public double maxSpeed;
-    public bool okInitial;
-    public double initialLevel;
-    public bool okMax;
     public double maxLevel;
     public double gateHeight;
     /// <summary>RadialGateParam; the 4th value is the trunnion height.</summary>

@@ -12,8 +12,6 @@ namespace EvnoMex
     public double length;
     public double manningN;
     public int nCulverts = 1;
-    public int valve;
-    public int sectionType;
     /// <summary>[Geometry] Type: 0 rectangular, 1 circular, 2/3 level-width, 4 cross section DB.</summary>
     public int geometryType;
     public double rectWidth;

@@ -191,7 +191,6 @@ namespace EvnoMex
         SetLocation(w, s.Key("Location"));
         string[] v = s.Key("Attributes");
         w.weirType = (int)D(v, 0);
-        w.valve = (int)D(v, 1);
         w.formulaParam = Ds(s.Key("WeirFormulaParam"), 5);
         w.geometryType = (int)D(s.Sub("Geometry").Key("Attributes"), 0);
         t2 = Columns(s.Sub("Geometry").Sub("Level_Width"), "Data", 2);
@@ -209,8 +208,6 @@ namespace EvnoMex
         c.length = D(v, 2);
         c.manningN = D(v, 3);
         c.nCulverts = (int)D(v, 4);
-        c.valve = (int)D(v, 5);
-        c.sectionType = (int)D(v, 6);
         Sect g = s.Sub("Geometry");
         c.geometryType = (int)D(g.Key("Type"), 0);
         c.rectWidth = D(g.Key("Rectangular"), 0);
@@ -229,7 +226,6 @@ namespace EvnoMex
         b.branchName = S(s.Key("BranchName"), 0);
         b.chainage = D(s.Key("Chainage"), 0);
         b.label = S(s.Key("ID"), 0);
-        b.topoId = S(s.Key("TopoID"), 0);
         b.bridgeType = (int)D(s.Key("Type"), 0);
         b.levelTop = D(s.Sub("Overflow").Key("LevelTop"), 0);
         b.overflowLength = D(s.Sub("Overflow").Key("Length"), 0);
@@ -251,13 +247,8 @@ namespace EvnoMex
         string[] v = s.Key("Attributes");
         cs.gateType = (int)D(v, 0);
         cs.nGates = (int)D(v, 1);
-        cs.underflowCoef = D(v, 2);
         cs.gateWidth = D(v, 3);
         cs.sillLevel = D(v, 4);
-        cs.maxSpeed = D(v, 5);
-        cs.okInitial = S(v, 6).Equals("true", StringComparison.OrdinalIgnoreCase) || D(v, 6) != 0;
-        cs.initialLevel = D(v, 7);
-        cs.okMax = S(v, 8).Equals("true", StringComparison.OrdinalIgnoreCase) || D(v, 8) != 0;
         cs.maxLevel = D(v, 9);
         cs.gateHeight = D(v, 10);
         v = s.Key("RadialGateParam");
@@ -308,13 +299,12 @@ namespace EvnoMex
       sMessages += ((sMessages.Length > 0) ? Environment.NewLine : "") + " " + s;
     }
 
-    /// <summary>`Location = branch, chainage, 'ID', 'TopoID'`.</summary>
+    /// <summary>`Location = branch, chainage, 'ID', 'TopoID'`: the first three.</summary>
     static void SetLocation(MIKE11_Structure st, string[] v)
     {
       st.branchName = S(v, 0);
       st.chainage = D(v, 1);
       st.label = S(v, 2);
-      st.topoId = S(v, 3);
     }
 
     static string S(string[] v, int i)

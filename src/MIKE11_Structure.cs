@@ -3,7 +3,7 @@ using System;
 namespace EvnoMex
 {
   /// <summary>
-  /// Place of a MIKE 11 structure: branch, chainage, ID (label) and topo ID, as read from
+  /// Place of a MIKE 11 structure: branch, chainage and ID (label), as read from
   /// `Location` (or the bridge's own keys).
   /// </summary>
   public class MIKE11_Structure
@@ -11,6 +11,5 @@ namespace EvnoMex
     public string branchName = "";
     public double chainage;
     public string label = "";
-    public string topoId = "";
   }
 }

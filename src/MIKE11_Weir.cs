@@ -9,7 +9,6 @@ namespace EvnoMex
   {
     /// <summary>0 broad crested, 1 special (Q-h table), 2 weir formula 1, 3 formula 2 (Honma), 4 formula 3.</summary>
     public int weirType;
-    public int valve;
     /// <summary>WeirFormulaParam: width, height, coefficient, exponent, invert level.</summary>
     public double[] formulaParam = new double[5];
     /// <summary>0 level-width table, 1 from the cross section data base.</summary>

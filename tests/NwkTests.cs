@@ -32,7 +32,7 @@ namespace EvnoMex.Tests
       Assert.True(nw.brA[2].OkConnDn && nw.brA[2].BranchChainConnDn == 0);
 
       MIKE11_Weir w = Assert.Single(nw.wA);
-      Assert.Equal(("MAIN", 2200.0, "W1", 0, 2, 0), (w.branchName, w.chainage, w.label, w.weirType, w.valve, w.geometryType));
+      Assert.Equal(("MAIN", 2200.0, "W1", 0, 0), (w.branchName, w.chainage, w.label, w.weirType, w.geometryType));
       Assert.Equal(new[] { 10.5, 11.2, 12 }, w.levels);
       Assert.Equal(new double[] { 4, 8, 12 }, w.widths);
       MIKE11_Culvert c = Assert.Single(nw.cA);
@@ -44,7 +44,7 @@ namespace EvnoMex.Tests
       Assert.Equal((10.5, 4, 0), (b.zUp[1], b.rUp.Length, b.xDn.Length));
       MIKE11_ControlStr cs = Assert.Single(nw.csA);
       Assert.Equal(("TRIB1", 500.0, "CS1", 1, 2, 3.0, 10.2), (cs.branchName, cs.chainage, cs.label, cs.gateType, cs.nGates, cs.gateWidth, cs.sillLevel));
-      Assert.Equal((true, true, 12.5, 2.5, 1.0), (cs.okInitial, cs.okMax, cs.maxLevel, cs.gateHeight, cs.radialGateParam[3]));
+      Assert.Equal((12.5, 2.5, 1.0), (cs.maxLevel, cs.gateHeight, cs.radialGateParam[3]));
       MIKE11_Pump p = Assert.Single(nw.pA);
       Assert.Equal(("P1", 1200.0, 0, 11.5, 10.8, 1.5, 0), (p.label, p.chainage, p.pumpType, p.startLevel, p.stopLevel, p.discharge, p.Q.Length));
 
