@@ -1053,7 +1053,7 @@ namespace EvnoMex
           // For weirs with geometryType 1, the profile comes from the section on the same reach
           // nearest in chainage. A gap larger than _chainTol means a nearby profile was used, and
           // a gap within tolerance means a section and a weir share a place. Both cases are
-          // logged.
+          // logged. With no section on the reach, iXup stays -1 and the profile is left empty.
           if (checkBox_XNS11.Checked && _NWKF.wA[iXsection].geometryType == 1)
           {
             double fMin = double.MaxValue;
@@ -1071,7 +1071,8 @@ namespace EvnoMex
             }
             if (fMin > _chainTol)
             {
-              _logfile.WriteLine(" Warning: In " + msg + ", profile taken from x-section at chainage =" + HECRAS4p1.Xsections[iXup].Chainage.ToString() + "m");
+              if (iXup != -1)
+                _logfile.WriteLine(" Warning: In " + msg + ", profile taken from x-section at chainage =" + HECRAS4p1.Xsections[iXup].Chainage.ToString() + "m");
             }
             else
             {
@@ -1505,12 +1506,13 @@ namespace EvnoMex
         _logfile.WriteLine(s);
 
       toolStripProgressBar1.Value = toolStripProgressBar1.Maximum;
-      string sFinal = "HEC-RAS file created " + (okWarning == true ? "with warnings." : "successfully.");
+      string sFinal = (s.Length > 0) ? "HEC-RAS file not created." : "HEC-RAS file created " + (okWarning == true ? "with warnings." : "successfully.");
       _logfile.WriteLine(sFinal);
       toolStripStatusLabel1.Text = sFinal;
       _logfile.Display();
       // The run is counted only after the geometry file has been written.
-      _UT.nExecutions++;
+      if (s.Length == 0)
+        _UT.nExecutions++;
     }
     /// <summary>
     /// The dialog folders are set only the first time, so each dialog still opens in its own last

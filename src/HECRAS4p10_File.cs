@@ -125,7 +125,7 @@ namespace EvnoMex
           tw.WriteLine("GIS Ratio Cuts To Invert=-1");
         }
       }
-      catch (IOException e)
+      catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
       {
         return "Error while writing the HEC-RAS file " + path + ": " + e.Message;
       }

@@ -120,7 +120,8 @@ namespace EvnoMex.Tests
     /// </summary>
     void ReadFiles(string nwk, string xns)
     {
-      File.Copy(Path.Combine(Data, nwk), Path.Combine(_dir, nwk), true);
+      if (!File.Exists(Path.Combine(_dir, nwk)))
+        File.Copy(Path.Combine(Data, nwk), Path.Combine(_dir, nwk));
       Get<Log>("_logfile").Open(_dir, nwk, "Log file created by MIKE11toHEC-RAS.exe");
       Get<MIKE11_NWK_file>("_NWKF").Read(_dir, nwk);
       if (xns != null)
@@ -227,6 +228,18 @@ namespace EvnoMex.Tests
       string[] g = Convert("sample_nwk11.g99");
       Assert.Equal(new[] { "1 2.205", "3 2.200", "1 2.195" }, Nodes(g, "MAIN            ,R0              "));
       Assert.Equal(2, g.SkipWhile(l => l != "Junct Name=J000            ").TakeWhile(l => l != "").Count(l => l.StartsWith("Junc L&A=")));
+    }
+
+    [Fact]
+    public void Convert_WeirFromSectionsOnAReachWithoutSectionsIsWrittenWithoutProfile()
+    {
+      string nwk = File.ReadAllText(Path.Combine(Data, "sample.nwk11")).Replace("'MAIN', 2200, 'W1'", "'TRIB2', 400, 'W1'").Replace("Attributes = 0, 0", "Attributes = 1, 0");
+      File.WriteAllText(Path.Combine(_dir, "weir_xs.nwk11"), nwk);
+      ReadFiles("weir_xs.nwk11", "sample_xns.txt");
+      Get<ComboBox>("comboBox_Units").SelectedIndex = 0;
+      string[] g = Convert("weir_xs_nwk11.g99");
+      Assert.Equal(new[] { "5 0.400" }, Nodes(g, "TRIB2           ,R0              "));
+      Assert.Contains("no cross section for the weir profile", Get<Log>("_logfile").ToString());
     }
   }
 }

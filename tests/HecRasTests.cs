@@ -177,6 +177,8 @@ namespace EvnoMex.Tests
 
       f.FilePath = Path.Combine(f.FilePath, "missing");
       Assert.NotEqual("", f.Write(false));
+      Directory.CreateDirectory(Path.Combine(f.FilePath, f.FileName));
+      Assert.NotEqual("", f.Write(false));
     }
   }
 }
