@@ -7,7 +7,6 @@ namespace EvnoMex
 {
   public class FormMIKE11toHECRAS : System.Windows.Forms.Form
   {
-    const int _nMaxFree = 50;
     /// <summary>
     /// Tolerance for matching chainages along a branch, in the units of the nwk11 file. It is used
     /// to match branch ends, to link connections, to find structures at the same place and to
@@ -1835,7 +1834,7 @@ namespace EvnoMex
       // label_NWK11Path
       // 
       this.label_NWK11Path.AutoSize = true;
-      this.label_NWK11Path.Location = new System.Drawing.Point(8, _nMaxFree);
+      this.label_NWK11Path.Location = new System.Drawing.Point(8, 50);
       this.label_NWK11Path.Name = "label_NWK11Path";
       this.label_NWK11Path.Size = new System.Drawing.Size(32, 13);
       this.label_NWK11Path.TabIndex = 0;
