@@ -173,7 +173,7 @@ namespace EvnoMex
         {  openFileDialog_NWK11File.InitialDirectory = _currentRegistration.FilePath[3]; }
       }
 
-      openFileDialog_NWK11File.FileName = (textBox_NWK11Name.Text.Length > 0) ? textBox_NWK11Name.Text : openFileDialog_NWK11File.FileName = "*.nwk11";
+      openFileDialog_NWK11File.FileName = (textBox_NWK11Name.Text.Length > 0) ? textBox_NWK11Name.Text : "*.nwk11";
       toolStripStatusLabel1.Text = "Opening file ...";
       toolStripProgressBar1.Value = 0;
 
@@ -703,7 +703,6 @@ namespace EvnoMex
           iBranchLast = iBranch;
         }
         HECRAS4p1.Xsections = XS;
-        XS = null;
         HECRAS4p1.nXsections = n;
         if (nDup > 0)
           _logfile.WriteLine(" Number of x-sections duplicated at connections= " + nDup);
@@ -752,8 +751,7 @@ namespace EvnoMex
             int iJunction = HECRAS4p10_Junction.FindJunctionWithRiversReachesIndex(HECRAS4p1.Junctions, HECRAS4p1.nJunctions, iBranch, true);
             if (iJunction > -1)
             {
-              int i0 = HECRAS4p1.Junctions[iJunction].FindUpRiverReaches(iBranch);
-              int i = i0;
+              int i = HECRAS4p1.Junctions[iJunction].FindUpRiverReaches(iBranch);
               if (HECRAS4p1.Junctions[iJunction].LengthAcross[i] > 0)
                 HECRAS4p1.Junctions[iJunction].LengthAcross[i] += fDist;
               else
@@ -1505,7 +1503,7 @@ namespace EvnoMex
         _logfile.WriteLine(s);
 
       toolStripProgressBar1.Value = toolStripProgressBar1.Maximum;
-      string sFinal = (s.Length > 0) ? "HEC-RAS file not created." : "HEC-RAS file created " + (okWarning == true ? "with warnings." : "successfully.");
+      string sFinal = (s.Length > 0) ? "HEC-RAS file not created." : "HEC-RAS file created " + (okWarning ? "with warnings." : "successfully.");
       _logfile.WriteLine(sFinal);
       toolStripStatusLabel1.Text = sFinal;
       _logfile.Display();
