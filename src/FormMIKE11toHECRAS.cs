@@ -304,7 +304,7 @@ namespace EvnoMex
       int[] iReach, iStack;
       double[] sOffsetPnt;
 
-      int    iBranch, iBranch1;
+      int    iBranch, iJunction1;
       int    n;
       string s;
       int    iXsection;
@@ -455,9 +455,9 @@ namespace EvnoMex
             HECRAS4p1.Junctions[iJunction].AddDnRiverReaches(HECRAS4p1.RiverReaches[iBranch].Names, iBranch);
           }
 
-          // iBranch1 records a different existing junction that already holds the connected reach.
+          // iJunction1 records a different existing junction that already holds the connected reach.
           // The new junction is then merged into it instead of being counted.
-          iBranch1 = -1;
+          iJunction1 = -1;
           for (int iReach1 = 0; iReach1 < HECRAS4p1.nRiverReaches; iReach1++)
           {
             // The connected branch is matched by name. Its chainage then decides which end joins:
@@ -475,7 +475,7 @@ namespace EvnoMex
                   {
                     if (iJ != iJunction && HECRAS4p1.Junctions[iJ].FindUpRiverReaches(iReach1) > -1)
                     {
-                      iBranch1 = iJ;
+                      iJunction1 = iJ;
                       // Setting iJ to nJunctions ends the search at the first junction found.
                       iJ = HECRAS4p1.nJunctions;
                       okAddJunction = false;
@@ -493,7 +493,7 @@ namespace EvnoMex
                   {
                     if (iJ != iJunction && HECRAS4p1.Junctions[iJ].FindDnRiverReaches(iReach1) > -1)
                     {
-                      iBranch1 = iJ;
+                      iJunction1 = iJ;
                       iJ = HECRAS4p1.nJunctions;
                       okAddJunction = false;
                     }
@@ -507,8 +507,8 @@ namespace EvnoMex
           // to be overwritten by the next new one.
           if (okAddJunction)
             HECRAS4p1.nJunctions++;
-          else if (iBranch1 > -1)
-            HECRAS4p1.Junctions[iBranch1].MergeRiverReaches(HECRAS4p1.Junctions[iJunction]);
+          else if (iJunction1 > -1)
+            HECRAS4p1.Junctions[iJunction1].MergeRiverReaches(HECRAS4p1.Junctions[iJunction]);
         }
 
         // Mirror of the upstream case. A downstream connection makes this reach an upstream reach
@@ -526,7 +526,7 @@ namespace EvnoMex
             HECRAS4p1.Junctions[iJunction].AddUpRiverReaches(HECRAS4p1.RiverReaches[iBranch].Names, iBranch);
           }
 
-          iBranch1 = -1;
+          iJunction1 = -1;
           for (int iReach1 = 0; iReach1 < HECRAS4p1.nRiverReaches; iReach1++)
           {
             if (iReach1 != iBranch && brB[iBranch].BranchNameConnDn.Equals(brB[iReach1].Name))
@@ -541,7 +541,7 @@ namespace EvnoMex
                   {
                     if (iJ != iJunction && HECRAS4p1.Junctions[iJ].FindUpRiverReaches(iReach1) > -1)
                     {
-                      iBranch1 = iJ;
+                      iJunction1 = iJ;
                       iJ = HECRAS4p1.nJunctions;
                       okAddJunction = false;
                     }
@@ -558,7 +558,7 @@ namespace EvnoMex
                   {
                     if (iJ != iJunction && HECRAS4p1.Junctions[iJ].FindDnRiverReaches(iReach1) > -1)
                     {
-                      iBranch1 = iJ;
+                      iJunction1 = iJ;
                       iJ = HECRAS4p1.nJunctions;
                       okAddJunction = false;
                     }
@@ -570,8 +570,8 @@ namespace EvnoMex
 
           if (okAddJunction)
             HECRAS4p1.nJunctions++;
-          else if (iBranch1 > -1)
-            HECRAS4p1.Junctions[iBranch1].MergeRiverReaches(HECRAS4p1.Junctions[iJunction]);
+          else if (iJunction1 > -1)
+            HECRAS4p1.Junctions[iJunction1].MergeRiverReaches(HECRAS4p1.Junctions[iJunction]);
         }
       }//iBranch;
       _logfile.WriteLine(" Number of junctions= " + HECRAS4p1.nJunctions.ToString());
@@ -822,56 +822,56 @@ namespace EvnoMex
             continue;
           }
 
-          int i1 = HECRAS4p1.nBridges;
+          int iBridge = HECRAS4p1.nBridges;
           HECRAS4p1.nBridges++;
-          HECRAS4p1.Bridges[i1] = new HECRAS4p10_Bridge(HECRAS4p1.RiverReaches[iBranch].Names, iBranch, -1);
+          HECRAS4p1.Bridges[iBridge] = new HECRAS4p10_Bridge(HECRAS4p1.RiverReaches[iBranch].Names, iBranch, -1);
           df = sOffsetPnt[iBranch] - _NWKF.bA[iXsection].chainage;
-          HECRAS4p1.Bridges[i1].fStation = (float)df * _fElev * _fSta;
-          HECRAS4p1.Bridges[i1].sStation = HECRAS4p1.Bridges[i1].fStation.ToString(_sFormatSta);
+          HECRAS4p1.Bridges[iBridge].fStation = (float)df * _fElev * _fSta;
+          HECRAS4p1.Bridges[iBridge].sStation = HECRAS4p1.Bridges[iBridge].fStation.ToString(_sFormatSta);
 
-          HECRAS4p1.Bridges[i1].Desc = _NWKF.bA[iXsection].label.Trim();
-          HECRAS4p1.Bridges[i1].Chainage = _NWKF.bA[iXsection].chainage;
-          HECRAS4p1.Bridges[i1].ChainageFromGIS_CutLine = (okWarning1) ? HECRAS4p1.Bridges[i1].Chainage : brB[iBranch].ChainUp + brB[iBranch].GetPerimeterFromChainage(HECRAS4p1.Bridges[i1].Chainage);
+          HECRAS4p1.Bridges[iBridge].Desc = _NWKF.bA[iXsection].label.Trim();
+          HECRAS4p1.Bridges[iBridge].Chainage = _NWKF.bA[iXsection].chainage;
+          HECRAS4p1.Bridges[iBridge].ChainageFromGIS_CutLine = (okWarning1) ? HECRAS4p1.Bridges[iBridge].Chainage : brB[iBranch].ChainUp + brB[iBranch].GetPerimeterFromChainage(HECRAS4p1.Bridges[iBridge].Chainage);
           if (checkBox_XNS11.Checked)
           {
-            HECRAS4p1.Bridges[i1].kXsectionUp = HECRAS4p10_Xsection.GetIndexUpM11chain(HECRAS4p1.RiverReaches[iBranch].Names[0], HECRAS4p1.Bridges[i1].Chainage, HECRAS4p1.Xsections, HECRAS4p1.nXsections);
-            HECRAS4p1.Bridges[i1].kXsectionDn = HECRAS4p10_Xsection.GetIndexDnM11chain(HECRAS4p1.RiverReaches[iBranch].Names[0], HECRAS4p1.Bridges[i1].Chainage, HECRAS4p1.Xsections, HECRAS4p1.nXsections);
+            HECRAS4p1.Bridges[iBridge].kXsectionUp = HECRAS4p10_Xsection.GetIndexUpM11chain(HECRAS4p1.RiverReaches[iBranch].Names[0], HECRAS4p1.Bridges[iBridge].Chainage, HECRAS4p1.Xsections, HECRAS4p1.nXsections);
+            HECRAS4p1.Bridges[iBridge].kXsectionDn = HECRAS4p10_Xsection.GetIndexDnM11chain(HECRAS4p1.RiverReaches[iBranch].Names[0], HECRAS4p1.Bridges[iBridge].Chainage, HECRAS4p1.Xsections, HECRAS4p1.nXsections);
           }
 
           // The bridge's upstream distance defaults to the reach start. It is then taken from the
           // nearest upstream section when there is one. laBrDn is found the same way in the
           // downstream direction.
-          float laBr = (float)Math.Round((HECRAS4p1.Bridges[i1].ChainageFromGIS_CutLine - brB[iBranch].ChainUp) * _fElev, 3);
-          if (HECRAS4p1.Bridges[i1].kXsectionUp >= 0)
+          float laBr = (float)Math.Round((HECRAS4p1.Bridges[iBridge].ChainageFromGIS_CutLine - brB[iBranch].ChainUp) * _fElev, 3);
+          if (HECRAS4p1.Bridges[iBridge].kXsectionUp >= 0)
           {
-            laBr = (float)Math.Round((HECRAS4p1.Bridges[i1].ChainageFromGIS_CutLine - HECRAS4p1.Xsections[HECRAS4p1.Bridges[i1].kXsectionUp].ChainageFromGIS_CutLine) * _fElev, 3);
+            laBr = (float)Math.Round((HECRAS4p1.Bridges[iBridge].ChainageFromGIS_CutLine - HECRAS4p1.Xsections[HECRAS4p1.Bridges[iBridge].kXsectionUp].ChainageFromGIS_CutLine) * _fElev, 3);
           }
-          float laBrDn = (float)Math.Round((brB[iBranch].ChainUp + brB[iBranch].perimeter - HECRAS4p1.Bridges[i1].ChainageFromGIS_CutLine) * _fElev, 3);
-          if (HECRAS4p1.Bridges[i1].kXsectionDn >= 0)
+          float laBrDn = (float)Math.Round((brB[iBranch].ChainUp + brB[iBranch].perimeter - HECRAS4p1.Bridges[iBridge].ChainageFromGIS_CutLine) * _fElev, 3);
+          if (HECRAS4p1.Bridges[iBridge].kXsectionDn >= 0)
           {
-            laBrDn = (float)Math.Round((HECRAS4p1.Xsections[HECRAS4p1.Bridges[i1].kXsectionDn].ChainageFromGIS_CutLine - HECRAS4p1.Bridges[i1].ChainageFromGIS_CutLine) * _fElev, 3);
+            laBrDn = (float)Math.Round((HECRAS4p1.Xsections[HECRAS4p1.Bridges[iBridge].kXsectionDn].ChainageFromGIS_CutLine - HECRAS4p1.Bridges[iBridge].ChainageFromGIS_CutLine) * _fElev, 3);
           }
 
           HECRAS4p10_Xsection xsUp = new HECRAS4p10_Xsection(HECRAS4p1.RiverReaches[iBranch].Names, iBranch, -1);
-          xsUp.Desc = "Upstream of " + HECRAS4p1.Bridges[i1].Desc;
+          xsUp.Desc = "Upstream of " + HECRAS4p1.Bridges[iBridge].Desc;
           // The two sections added for the bridge sit half the overflow length either side of it.
           // For example, a bridge at chainage 1000 with an overflow length of 20 gets sections at
           // 990 and 1010.
-          xsUp.Chainage = HECRAS4p1.Bridges[i1].Chainage - _NWKF.bA[iXsection].overflowLength / 2;
-          xsUp.ChainageFromGIS_CutLine = HECRAS4p1.Bridges[i1].ChainageFromGIS_CutLine - _NWKF.bA[iXsection].overflowLength / 2;
+          xsUp.Chainage = HECRAS4p1.Bridges[iBridge].Chainage - _NWKF.bA[iXsection].overflowLength / 2;
+          xsUp.ChainageFromGIS_CutLine = HECRAS4p1.Bridges[iBridge].ChainageFromGIS_CutLine - _NWKF.bA[iXsection].overflowLength / 2;
           df = sOffsetPnt[iBranch] - xsUp.Chainage;
           xsUp.fStation = (float)df * _fElev * _fSta;
           xsUp.sStation = xsUp.fStation.ToString(_sFormatSta);
 
           HECRAS4p10_Xsection xsDn = new HECRAS4p10_Xsection(HECRAS4p1.RiverReaches[iBranch].Names, iBranch, -1);
-          xsDn.Desc = "Downstream of " + HECRAS4p1.Bridges[i1].Desc;
-          xsDn.Chainage = HECRAS4p1.Bridges[i1].Chainage + _NWKF.bA[iXsection].overflowLength / 2;
-          xsDn.ChainageFromGIS_CutLine = HECRAS4p1.Bridges[i1].ChainageFromGIS_CutLine + _NWKF.bA[iXsection].overflowLength / 2;
+          xsDn.Desc = "Downstream of " + HECRAS4p1.Bridges[iBridge].Desc;
+          xsDn.Chainage = HECRAS4p1.Bridges[iBridge].Chainage + _NWKF.bA[iXsection].overflowLength / 2;
+          xsDn.ChainageFromGIS_CutLine = HECRAS4p1.Bridges[iBridge].ChainageFromGIS_CutLine + _NWKF.bA[iXsection].overflowLength / 2;
           df = sOffsetPnt[iBranch] - xsDn.Chainage;
           xsDn.fStation = (float)df * _fElev * _fSta;
           xsDn.sStation = xsDn.fStation.ToString(_sFormatSta);
 
-          s = HECRAS4p1.Bridges[i1].ImportFromMIKE11(_NWKF.bA[iXsection], _fElev, laBr, xsUp, laBrDn, xsDn);
+          s = HECRAS4p1.Bridges[iBridge].ImportFromMIKE11(_NWKF.bA[iXsection], _fElev, laBr, xsUp, laBrDn, xsDn);
           if (s.Length > 0)
           {
             _logfile.WriteLine(" Warning: In " + msg + ", " + s + " => manual adjustments may be necessary");
@@ -883,10 +883,10 @@ namespace EvnoMex
           // The added pair goes right after the upstream section, or right before the downstream
           // section. Without cross section input they go at the end. If sections were requested
           // but none lie on this reach, the pair is not added.
-          if (HECRAS4p1.Bridges[i1].kXsectionUp >= 0)
-            iXdummy = HECRAS4p1.Bridges[i1].kXsectionUp + 1;
-          else if (HECRAS4p1.Bridges[i1].kXsectionDn >= 0)
-            iXdummy = HECRAS4p1.Bridges[i1].kXsectionDn;
+          if (HECRAS4p1.Bridges[iBridge].kXsectionUp >= 0)
+            iXdummy = HECRAS4p1.Bridges[iBridge].kXsectionUp + 1;
+          else if (HECRAS4p1.Bridges[iBridge].kXsectionDn >= 0)
+            iXdummy = HECRAS4p1.Bridges[iBridge].kXsectionDn;
           else if (!checkBox_XNS11.Checked)
             iXdummy = HECRAS4p1.nXsections;
 
@@ -967,21 +967,21 @@ namespace EvnoMex
             HECRAS4p1.Culverts[iCulvert].Desc += _NWKF.cA[iXsection].label.Trim();
           }
 
-          // The distance from the upstream section, or from the reach start, and the bottom levels
+          // The distance from the upstream section, or from the reach start, and the bottom stations
           // of the neighbouring sections are passed to the import. A missing neighbour gives a
-          // level of 0.
+          // station of 0.
           float laCulv = (float)Math.Round((HECRAS4p1.Culverts[iCulvert].ChainageFromGIS_CutLine - brB[iBranch].ChainUp) * _fElev, 3);
-          float zBottomUp = 0;
+          float staBottomUp = 0;
           if (HECRAS4p1.Culverts[iCulvert].kXsectionUp >= 0)
           {
             laCulv = (float)Math.Round((HECRAS4p1.Culverts[iCulvert].ChainageFromGIS_CutLine - HECRAS4p1.Xsections[HECRAS4p1.Culverts[iCulvert].kXsectionUp].ChainageFromGIS_CutLine) * _fElev, 3);
-            zBottomUp = HECRAS4p1.Xsections[HECRAS4p1.Culverts[iCulvert].kXsectionUp].StaBottom;
+            staBottomUp = HECRAS4p1.Xsections[HECRAS4p1.Culverts[iCulvert].kXsectionUp].StaBottom;
           }
-          float zBottomDn = 0;
+          float staBottomDn = 0;
           if (HECRAS4p1.Culverts[iCulvert].kXsectionDn >= 0)
-            zBottomDn = HECRAS4p1.Xsections[HECRAS4p1.Culverts[iCulvert].kXsectionDn].StaBottom;
+            staBottomDn = HECRAS4p1.Xsections[HECRAS4p1.Culverts[iCulvert].kXsectionDn].StaBottom;
 
-          s = HECRAS4p1.Culverts[iCulvert].ImportFromMIKE11(_NWKF.cA[iXsection], _fElev, zBottomUp, zBottomDn, laCulv);
+          s = HECRAS4p1.Culverts[iCulvert].ImportFromMIKE11(_NWKF.cA[iXsection], _fElev, staBottomUp, staBottomDn, laCulv);
           if (s.Length > 0)
           {
             _logfile.WriteLine(" Warning: In " + msg + ", " + s + " => manual adjustments may be necessary");
@@ -1058,11 +1058,11 @@ namespace EvnoMex
             {
               if (HECRAS4p1.Xsections[i].kRiverReaches == HECRAS4p1.InStructs[iWeir].kRiverReaches)
               {
-                double fMax = Math.Abs(HECRAS4p1.Xsections[i].Chainage - HECRAS4p1.InStructs[iWeir].Chainage);
-                if (fMax < fMin)
+                double fDist = Math.Abs(HECRAS4p1.Xsections[i].Chainage - HECRAS4p1.InStructs[iWeir].Chainage);
+                if (fDist < fMin)
                 {
                   iXup = i;
-                  fMin = fMax;
+                  fMin = fDist;
                 }
               }
             }
@@ -1095,7 +1095,7 @@ namespace EvnoMex
             {
               distW = (float)Math.Round((HECRAS4p1.InStructs[iWeir].ChainageFromGIS_CutLine - HECRAS4p1.Xsections[HECRAS4p1.InStructs[iWeir].kXsectionUp].ChainageFromGIS_CutLine) * _fElev, 3);
               HECRAS4p1.InStructs[iWeir].WeirParam[0] = distW;
-              // Rectangular weirs are shifted by the bottom value of the upstream section before
+              // Rectangular weirs are shifted by the bottom station of the upstream section before
               // rounding.
               if (_NWKF.wA[iXsection].geometryType == 0)//rectangular
                 HECRAS4p1.InStructs[iWeir].StaE = Math1D.AddOffset(HECRAS4p1.InStructs[iWeir].StaE, HECRAS4p1.Xsections[HECRAS4p1.InStructs[iWeir].kXsectionUp].StaBottom);
@@ -1154,15 +1154,15 @@ namespace EvnoMex
 
           float laStruc = (float)Math.Round((HECRAS4p1.InStructs[iStruct].ChainageFromGIS_CutLine - brB[iBranch].ChainUp) * _fElev, 3);
           HECRAS4p1.InStructs[iStruct].WeirParam[0] = laStruc;
-          float elevUp = 0;
+          float staBottomUp = 0;
           if (HECRAS4p1.InStructs[iStruct].kXsectionUp >= 0)
           {
             laStruc = (float)Math.Round((HECRAS4p1.InStructs[iStruct].ChainageFromGIS_CutLine - HECRAS4p1.Xsections[HECRAS4p1.InStructs[iStruct].kXsectionUp].ChainageFromGIS_CutLine) * _fElev, 3);
             HECRAS4p1.InStructs[iStruct].WeirParam[0] = laStruc;
-            elevUp = HECRAS4p1.Xsections[HECRAS4p1.InStructs[iStruct].kXsectionUp].StaBottom;
+            staBottomUp = HECRAS4p1.Xsections[HECRAS4p1.InStructs[iStruct].kXsectionUp].StaBottom;
           }
 
-          s = HECRAS4p1.InStructs[iStruct].ImportFromMIKE11(_NWKF.csA[iXsection], _fElev, elevUp);
+          s = HECRAS4p1.InStructs[iStruct].ImportFromMIKE11(_NWKF.csA[iXsection], _fElev, staBottomUp);
           if (s.Length > 0)
           {
             _logfile.WriteLine(" Warning: In " + msg + ", " + s + " => Manual input in HEC-RAS is necessary");
@@ -1260,9 +1260,9 @@ namespace EvnoMex
           // ends are swapped and the flows made positive.
           if (HECRAS4p1.Pumps[iPump].GroupQ[0][0] < 0)
           {
-            string[] xx = Math1D.Copy(HECRAS4p1.Pumps[iPump].PS_From);
+            string[] sFrom = Math1D.Copy(HECRAS4p1.Pumps[iPump].PS_From);
             HECRAS4p1.Pumps[iPump].PS_From = Math1D.Copy(HECRAS4p1.Pumps[iPump].PS_To);
-            HECRAS4p1.Pumps[iPump].PS_To = xx;
+            HECRAS4p1.Pumps[iPump].PS_To = sFrom;
             for (int i = 0; i < HECRAS4p1.Pumps[iPump].nGroupHQ[0]; i++)
             { HECRAS4p1.Pumps[iPump].GroupQ[0][i] *= -1; }
           }
