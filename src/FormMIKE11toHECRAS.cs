@@ -594,8 +594,7 @@ namespace EvnoMex
         for (int i = 0; i < HECRAS4p1.Junctions[iBranch].nDnRiverReaches; i++)
         {
           int index = HECRAS4p1.Junctions[iBranch].DnRiverReachesIndex[i];
-          int j = 0;
-          points[nP] = new PointL(brB[index].Px[j], brB[index].Py[j]);
+          points[nP] = new PointL(brB[index].Px[0], brB[index].Py[0]);
           nP++;
         }
 
@@ -1217,7 +1216,7 @@ namespace EvnoMex
           HECRAS4p1.Pumps[iPump].Chainage = _NWKF.pA[iXsection].chainage;
           HECRAS4p1.Pumps[iPump].ChainageFromGIS_CutLine = (okWarning1) ? HECRAS4p1.Pumps[iPump].Chainage : brB[iBranch].ChainUp + brB[iBranch].GetPerimeterFromChainage(HECRAS4p1.Pumps[iPump].Chainage);
 
-          PointL pt = brB[iBranch].GetPointFromChainage(HECRAS4p1.Pumps[iPump].Chainage, out double dxp);
+          PointL pt = brB[iBranch].GetPointFromChainage(HECRAS4p1.Pumps[iPump].Chainage, out _);
           HECRAS4p1.Pumps[iPump].PS_Header[1] = (pt.X * _fElev).ToString("0.###");
           HECRAS4p1.Pumps[iPump].PS_Header[2] = (pt.Y * _fElev).ToString("0.###");
           HECRAS4p1.Pumps[iPump].PS_Header[5] = HECRAS4p1.Pumps[iPump].PS_Header[1];
